@@ -45,7 +45,7 @@ namespace CALVITRA.Deployment.Service
                 _processDeploymentEngine = ProcessDeploymentEngine.GetInstance();
 
                 List<ServiceHost> temp = new List<ServiceHost>();
-                temp.Add(new ServiceHost(typeof(DeploymentHistory)));
+                temp.Add(serviceHost = new ServiceHost(typeof(DeploymentHistory)));
 
                 foreach (ServiceHost s in temp)
                 {
@@ -84,7 +84,7 @@ namespace CALVITRA.Deployment.Service
                 _processDeploymentEngine = ProcessDeploymentEngine.GetInstance();
 
                 List<ServiceHost> temp = new List<ServiceHost>();
-                temp.Add(new ServiceHost(typeof(DeploymentHistory)));
+                temp.Add(serviceHost = new ServiceHost(typeof(DeploymentHistory)));
 
                 foreach (ServiceHost s in temp)
                 {

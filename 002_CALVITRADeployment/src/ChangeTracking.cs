@@ -1,8 +1,5 @@
 using log4net;
-using CALVITRA.Data.Repositories.Deployment;
-using CALVITRA.Data.Repositories.Deployment.History;
 using CALVITRA.Entities.Models;
-using CALVITRA.Services.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

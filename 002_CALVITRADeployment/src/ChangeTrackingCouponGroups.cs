@@ -22,6 +22,7 @@ namespace CALVITRA.Deployment
                     // Added" entries come before the "Coupon Group Removed" entries.
                     ProcessNewCouponGroups(currentCell, previousCell);
                     ProcessRemovedCouponGroups(currentCell, previousCell);
+                    ProcessChangedCouponGroups(currentCell, previousCell);
                 }
             }
             catch (Exception ex)

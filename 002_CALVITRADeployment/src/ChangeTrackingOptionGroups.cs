@@ -10,7 +10,7 @@ namespace CALVITRA.Deployment
     {
         /// <summary>
         /// Compares one cell's option groups with the same cell's previous deployment and records
-        /// added and removed groups. Errors are logged, not rethrown, so a failure here never stops
+        /// added, removed and changed groups. Errors are logged, not rethrown, so a failure here never stops
         /// the caller's deployment processing.
         /// </summary>
         public void ProcessOptionGroups(ECM_Deployment_History_Cell currentCell, ECM_Deployment_History_Cell previousCell)
@@ -23,8 +23,9 @@ namespace CALVITRA.Deployment
                 {
                     ProcessNewOptionGroups(currentCell, previousCell);
                     // Each call below has its own try block, so a failure while recording
-                    // additions still lets removals be recorded.
+                    // additions still lets removals and changes be recorded.
                     ProcessRemovedOptionGroups(currentCell, previousCell);
+                    ProcessChangedOptionGroups(currentCell, previousCell);
                 }
             }
             catch (Exception ex)

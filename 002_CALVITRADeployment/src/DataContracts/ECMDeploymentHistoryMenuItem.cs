@@ -5,9 +5,9 @@ namespace CALVITRA.Deployment.DataContracts
 
 
     /// <summary>
-    /// Members set no Name or Order, so property names are the contract names and the serializer
-    /// orders them alphabetically. Renaming a property means older stored history no longer fills
-    /// it.
+    /// Members set no Order, and all but ReportSequence (sent as ReportSeq) set no Name, so property
+    /// names are the contract names and the serializer orders them alphabetically. Renaming a
+    /// property means older stored history no longer fills it.
     /// </summary>
     [Serializable]
     [DataContract]
@@ -29,8 +29,8 @@ namespace CALVITRA.Deployment.DataContracts
         [DataMember]
         public String ExtendedDescription { get; set; }
 
-        [DataMember]
-        public Int32? ReportSeq { get; set; }
+        [DataMember(Name = "ReportSeq")]
+        public Int32? ReportSequence { get; set; }
 
         [DataMember]
         public Int32? AlternateItemNumber { get; set; }
