@@ -51,7 +51,7 @@ namespace CALVITRA.Tests
             TestData.Save(TestData.Record(previousId, Today.AddDays(-1), "DeployAll", site, 1, new SiteValues()));
             TestData.Save(TestData.Record(currentId, Today, "DeployAll", site, 1, new SiteValues
             {
-                MenuTaxCode = 2, MenuItemId = SiteValues.ItemB, Price = 3, Rate = 6, CellName = "Fish", OptionGroupId = SiteValues.OptionB, CouponType = "B"
+                ScreenTitle = "Drinks", MenuTaxCode = 2, MenuItemId = SiteValues.ItemB, Price = 3, Rate = 6, CellName = "Fish", OptionGroupId = SiteValues.OptionB, CouponType = "B"
             }));
 
             using (var changeTracking = new ChangeTracking())
@@ -70,9 +70,30 @@ namespace CALVITRA.Tests
                 "Menu Item Removed|Description|Fries|",
                 "Option Group Added|Type||1",
                 "Option Group Removed|Type|1|",
+                "Order Screen Change : 'Drinks'|Title|Main|Drinks",
                 "Tax Rate Change|Rate|5|6",
             }, rows);
             Assert.Empty(TestData.ChangeRows(previousId));
+        }
+
+        [Fact]
+        public void ChangeTrackingComparesWithTheLatestEarlierDeploymentOfTheSiteOnly()
+        {
+            Guid first = Guid.NewGuid(), second = Guid.NewGuid(), third = Guid.NewGuid(), site = Guid.NewGuid();
+            TestData.Save(TestData.Record(first, Today.AddDays(-3), "TaxRates", site, 1, new SiteValues { Rate = 5 }));
+            TestData.Save(TestData.Record(second, Today.AddDays(-2), "TaxRates", site, 1, new SiteValues { Rate = 6 }));
+            TestData.Save(TestData.Record(third, Today.AddDays(-1), "TaxRates", site, 1, new SiteValues { Rate = 6 }));
+            // Another site's later deployment is no baseline for this one.
+            TestData.Save(TestData.Record(Guid.NewGuid(), Today.AddDays(-1.5), "TaxRates", Guid.NewGuid(), 1, new SiteValues { Rate = 9 }));
+
+            foreach (var deploymentId in new[] { first, third })
+            {
+                using (var changeTracking = new ChangeTracking())
+                {
+                    changeTracking.ProcessChangeTrackingData(deploymentId);
+                }
+                Assert.Empty(TestData.ChangeRows(deploymentId));
+            }
         }
 
         [Fact]

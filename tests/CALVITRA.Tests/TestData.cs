@@ -22,6 +22,7 @@ namespace CALVITRA.Tests
     {
         public static readonly Guid MenuId = Guid.NewGuid(), ItemId = Guid.NewGuid(), TaxRateId = Guid.NewGuid(),
             ScreenId = Guid.NewGuid(), ButtonId = Guid.NewGuid(), CouponId = Guid.NewGuid();
+        public string ScreenTitle = "Main";
         public int MenuTaxCode = 1;
         public Guid MenuItemId = ItemA;
         public decimal Price = 2;
@@ -72,7 +73,7 @@ namespace CALVITRA.Tests
             };
             var screen = new ECMDeploymentHistoryOrderScreen
             {
-                DeploymentOrderScreenId = Guid.NewGuid(), ScreenId = SiteValues.ScreenId, ScreenNumber = 1, Title = "Main",
+                DeploymentOrderScreenId = Guid.NewGuid(), ScreenId = SiteValues.ScreenId, ScreenNumber = 1, Title = v.ScreenTitle,
                 ECMDeploymentHistoryOrderScreenCells = new List<ECMDeploymentHistoryOrderScreenCells> { new ECMDeploymentHistoryOrderScreenCells { ECMDeploymentHistoryCell = cell } }
             };
             var menu = new ECMDeploymentHistoryMenu { DeploymentMenuId = Guid.NewGuid(), MenuId = SiteValues.MenuId, MenuNumber = 1, MenuTitle = "Lunch", TaxCode = v.MenuTaxCode };
