@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using CALVITRA.Deployment.DataContracts;
 using CALVITRA.Entities.DatabaseContext;
-using CALVITRA.Entities.Models;
 using Xunit;
 
 // The service's singletons (engine, scheduler, session) and the one database file are shared.
