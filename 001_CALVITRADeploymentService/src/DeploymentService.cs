@@ -54,7 +54,10 @@ namespace CALVITRA.Deployment.Service
             }
             catch (Exception ex)
             {
+                // Rethrown, so a host that can't open fails the start instead of running with
+                // no endpoint.
                 _logger.Error(ex);
+                throw;
             }
         }
 
@@ -94,6 +97,7 @@ namespace CALVITRA.Deployment.Service
             catch (Exception ex)
             {
                 _logger.Error(ex);
+                throw;
             }
         }
 
