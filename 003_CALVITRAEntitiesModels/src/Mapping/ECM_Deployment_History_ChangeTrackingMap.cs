@@ -47,8 +47,8 @@ namespace CALVITRA.Entities.Models.Mapping
             this.Property(t => t.Description)
                 .HasMaxLength(255);
 
-            // Both values are capped at 255 characters. One longer value makes SaveChanges fail
-            // validation, and then none of the pending rows in that context are written.
+            // Both values are capped at 255 characters. A longer value makes the save of its row
+            // fail where the database enforces the length; the other rows are still written.
             this.Property(t => t.OriginalValue)
                 .HasMaxLength(255);
 

@@ -300,8 +300,9 @@ namespace CALVITRA.Entities.Repositories
 
                 return value;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                _logger.Error(ex);
                 return 0;
             }
         }
@@ -441,6 +442,9 @@ namespace CALVITRA.Entities.Repositories
             catch (Exception ex)
             {
                 _logger.Error(ex);
+                // A failed delete is no longer tracked, so later saves don't retry it.
+                foreach (var entry in _deploymentHistoryContext.ChangeTracker.Entries().Where(x => x.State != EntityState.Unchanged).ToList())
+                    entry.State = EntityState.Detached;
             }
         }
 
@@ -454,20 +458,24 @@ namespace CALVITRA.Entities.Repositories
                 _deploymentHistoryContext.ECM_Deployment_History.Add(entity);
                 _deploymentHistoryContext.SaveChanges();
             }
-            catch
+            catch (Exception first)
             {
                 try
                 {
                     // The second attempt is made on the same context, which may still be tracking
                     // the entity in the Added state from the first attempt. Setting the state
-                    // replaces that. Errors from this attempt are logged, while the first
-                    // exception is dropped without being logged.
+                    // replaces that. When this attempt fails too, both errors are logged.
                     _deploymentHistoryContext.Entry(entity).State = EntityState.Modified;
                     _deploymentHistoryContext.SaveChanges();
                 }
                 catch (Exception ex)
                 {
+                    _logger.Error(first);
                     _logger.Error(ex);
+                    // The failed graph is no longer tracked, so later saves on this context don't
+                    // retry it.
+                    foreach (var entry in _deploymentHistoryContext.ChangeTracker.Entries().Where(x => x.State != EntityState.Unchanged).ToList())
+                        entry.State = EntityState.Detached;
                 }
             }
         }
@@ -482,16 +490,16 @@ namespace CALVITRA.Entities.Repositories
             catch (Exception ex)
             {
                 _logger.Error(ex);
+                _deploymentHistoryContext.Entry(entity).State = EntityState.Detached;
             }
         }
 
         /// <summary>
-        /// The context is never disposed here. Its connection is released only when the context
-        /// itself is collected.
+        /// Disposes the context, which releases its connection.
         /// </summary>
         public void Dispose()
         {
-
+            _deploymentHistoryContext.Dispose();
         }
     }
 }
