@@ -16,9 +16,9 @@ namespace CALVITRA.Deployment
         {
             try
             {
-                // When the current screen has no cells nothing is logged, so removing every cell
-                // from a screen records no "Cell Removed" rows.
-                if (currentOrderScreen.ECM_Deployment_History_Cell.Count > 0)
+                // Nothing is logged only when neither screen has cells, so removing every cell
+                // from a screen still records its "Cell Removed" rows.
+                if (currentOrderScreen.ECM_Deployment_History_Cell.Count > 0 || previousOrderScreen.ECM_Deployment_History_Cell.Count > 0)
                 {
                     // New, removed and changed cells are handled independently; each step has its
                     // own try, so a failure in one does not stop the others.
@@ -122,9 +122,8 @@ namespace CALVITRA.Deployment
             {
                 foreach (var cCell in currentOrderScreen.ECM_Deployment_History_Cell)
                 {
-                    // Cells match only when both ButtonId and CellNumber agree. A button that
-                    // moved to another cell number is neither new nor removed nor compared, so its
-                    // move is never recorded.
+                    // Cells match on ButtonId and CellNumber, else on ButtonId alone, so a button
+                    // that moved to another cell number is compared and its move is recorded.
                     var pCell = GetPreviousCell(previousOrderScreen, cCell.ButtonId, cCell.CellNumber);
                     if (pCell != null)
                     {
@@ -162,15 +161,16 @@ namespace CALVITRA.Deployment
 
    
         /// <summary>
-        /// Returns the first match when several previous cells share ButtonId and CellNumber, and
-        /// null when none match or the query throws.
+        /// Returns the first match when several previous cells share ButtonId and CellNumber, else
+        /// the first previous cell with the ButtonId, and null when none match or the query throws.
         /// </summary>
         private ECM_Deployment_History_Cell GetPreviousCell(ECM_Deployment_History_OrderScreen previousOrderScreen, Guid buttonId, int? cellNumber)
         {
             try
             {
                 // A null CellNumber matches only a previous cell whose CellNumber is also null.
-                var previousCell = previousOrderScreen.ECM_Deployment_History_Cell.Where(x => (x.ButtonId == buttonId)).Where(x => x.CellNumber == cellNumber).FirstOrDefault();
+                var previousCell = previousOrderScreen.ECM_Deployment_History_Cell.Where(x => (x.ButtonId == buttonId)).Where(x => x.CellNumber == cellNumber).FirstOrDefault()
+                    ?? previousOrderScreen.ECM_Deployment_History_Cell.FirstOrDefault(x => x.ButtonId == buttonId);
                 return previousCell;
             }
             catch

@@ -13,10 +13,9 @@ namespace CALVITRA.Deployment
         {
             try
             {
-                // When the current cell has no coupon groups, nothing is logged at all, so coupon
-                // groups present only in the previous snapshot are never reported as removed in
-                // that case.
-                if (currentCell.ECM_Deployment_History_CouponGroup.Count > 0)
+                // Nothing is logged only when neither cell has coupon groups, so groups present
+                // only in the previous snapshot are reported as removed.
+                if (currentCell.ECM_Deployment_History_CouponGroup.Count > 0 || previousCell.ECM_Deployment_History_CouponGroup.Count > 0)
                 {
                     // Additions are logged before removals, so for one cell all "Coupon Group
                     // Added" entries come before the "Coupon Group Removed" entries.

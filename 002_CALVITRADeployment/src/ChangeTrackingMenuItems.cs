@@ -76,7 +76,7 @@ namespace CALVITRA.Deployment
                 return currentSiteMenuItems.Where
                    (x1 => !previousSiteMenuItems.Any(x2 => x2.ECM_Deployment_History_MenuItem.ItemId == x1.ECM_Deployment_History_MenuItem.ItemId)).Select(x => x.ECM_Deployment_History_MenuItem).ToList();
             }
-            catch { return null; }
+            catch (Exception e) { _logger.Error(e); return null; }
         }
         #endregion
 
@@ -119,7 +119,7 @@ namespace CALVITRA.Deployment
                 return previousSiteMenuItems.Where
                (x1 => !currentSiteMenuItems.Any(x2 => x2.ECM_Deployment_History_MenuItem.ItemId == x1.ECM_Deployment_History_MenuItem.ItemId)).Select(x => x.ECM_Deployment_History_MenuItem).ToList();
             }
-            catch { return null; }
+            catch (Exception e) { _logger.Error(e); return null; }
         }
 
         #endregion
@@ -257,7 +257,7 @@ namespace CALVITRA.Deployment
                   .Select(g => g.OfType<ECM_Deployment_History_MenuItem>().First().DeploymentMenuItemId)
                   .Distinct().ToList();
             }
-            catch { return null; }
+            catch (Exception e) { _logger.Error(e); return null; }
         }
 
         private ECM_Deployment_History_MenuItem GetPreviousMenuItem(ECM_Deployment_History previousDeployment, ECM_Deployment_History_MenuItem currentMenuItem)

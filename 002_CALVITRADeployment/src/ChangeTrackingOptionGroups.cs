@@ -17,9 +17,9 @@ namespace CALVITRA.Deployment
         {
             try
             {
-                // When the current cell has no option groups, nothing is recorded, not even groups
-                // the previous cell had.
-                if (currentCell.ECM_Deployment_History_OptionGroup.Count > 0)
+                // Nothing is recorded only when neither cell has option groups, so groups the
+                // previous cell had are recorded as removed.
+                if (currentCell.ECM_Deployment_History_OptionGroup.Count > 0 || previousCell.ECM_Deployment_History_OptionGroup.Count > 0)
                 {
                     ProcessNewOptionGroups(currentCell, previousCell);
                     // Each call below has its own try block, so a failure while recording

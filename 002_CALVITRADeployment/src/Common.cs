@@ -86,10 +86,9 @@ namespace CALVITRA.Deployment
                             object selfValue = changedType.GetProperty(pi.Name).GetValue(current, null);
                             object toValue = changedType.GetProperty(pi.Name).GetValue(previous, null);
 
-                            // A property that is null on the current object is never reported,
-                            // even when the previous object had a value, so a value cleared to
-                            // null produces no entry.
-                            if (selfValue != null)
+                            // A property that is null on both objects is not reported; a value
+                            // cleared to null is, with an empty string as its new value.
+                            if (selfValue != null || toValue != null)
                             {
                                 // Compares with Equals rather than reference identity, so boxed
                                 // values such as 5 and 5 count as equal, while collections or

@@ -118,13 +118,13 @@ namespace CALVITRA.Deployment
 						{
 							_logger.Warn("File in use." + fileInfo.FullName);
 						}
-						catch (SerializationException ex)
+						catch (Exception ex)
 						{
-							_logger.Error(ex);
-							// The .bad suffix takes the file out of the *.bin match so it isn't
+							// A file that can't be read as a record, whatever the error, is set
+							// aside: the .bad suffix takes it out of the *.bin match so it isn't
 							// read again.
+							_logger.Error(ex);
 							File.Move(fileInfo.FullName, string.Format("{0}.bad", fileInfo.FullName));
-							_scheduler.StartScheduler();
 						}
 					}
 

@@ -77,6 +77,32 @@ namespace CALVITRA.Tests
         }
 
         [Fact]
+        public void ChangeTrackingFollowsAMovedCellAndRecordsClearedValuesAndRemovalOfAll()
+        {
+            Guid first = Guid.NewGuid(), moved = Guid.NewGuid(), emptied = Guid.NewGuid(), site = Guid.NewGuid();
+            TestData.Save(TestData.Record(first, Today.AddDays(-2), "DeployAll", site, 1, new SiteValues()));
+            TestData.Save(TestData.Record(moved, Today.AddDays(-1), "DeployAll", site, 1, new SiteValues { CellNumber = 2, CellName = null, WithGroups = false }));
+            TestData.Save(TestData.Record(emptied, Today, "DeployAll", site, 1, new SiteValues { WithCell = false }));
+
+            foreach (var deploymentId in new[] { moved, emptied })
+            {
+                using (var changeTracking = new ChangeTracking())
+                {
+                    changeTracking.ProcessChangeTrackingData(deploymentId);
+                }
+            }
+
+            Assert.Equal(new[]
+            {
+                "Cell Change|CellName|Burger|",
+                "Cell Change|CellNumber|1|2",
+                "Coupon Group Removed|Type|A|",
+                "Option Group Removed|Type|1|",
+            }, TestData.ChangeRows(moved));
+            Assert.Equal(new[] { "Cell Removed|CellName||" }, TestData.ChangeRows(emptied));
+        }
+
+        [Fact]
         public void ChangeTrackingComparesWithTheLatestEarlierDeploymentOfTheSiteOnly()
         {
             Guid first = Guid.NewGuid(), second = Guid.NewGuid(), third = Guid.NewGuid(), site = Guid.NewGuid();
@@ -136,6 +162,23 @@ namespace CALVITRA.Tests
             TestData.WaitFor(() => DeploymentHistoryProcessing.GetCurrenScheduledTaskCount() == 0);
             Assert.Equal(2, new DeploymentHistoryRepository().GetTaxRateSitesList(currentId).Count());
             Assert.Equal(new[] { "Tax Rate Change|Rate|5|6", "Tax Rate Change|Rate|5|6" }, TestData.ChangeRows(currentId));
+        }
+
+        [Fact]
+        public void ASaveThatFailedIsNotTriedAgainByTheNextSave()
+        {
+            Guid deploymentId = Guid.NewGuid(), site = Guid.NewGuid();
+            var record = TestData.Record(deploymentId, Today, "TaxRates", site, 1, new SiteValues());
+            TestData.Save(record);
+
+            using (var history = new History())
+            {
+                // Sent again: its rows are in already, so the insert and the update both fail.
+                history.ProcessHistory(record);
+                history.LogChangeTrackingInfo(deploymentId, Guid.Empty, null, site, null, null, Today, null, null, Today, "saved");
+            }
+
+            Assert.Equal(new[] { "saved|||" }, TestData.ChangeRows(deploymentId));
         }
 
         [Fact]

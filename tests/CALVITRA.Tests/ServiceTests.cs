@@ -111,11 +111,15 @@ namespace CALVITRA.Tests
             var record = NewRecord();
             string bad = Path.Combine(ProcessDeploymentEngine.CacheDirectory, "0-" + Guid.NewGuid() + ".bin");
             string good = Path.Combine(ProcessDeploymentEngine.CacheDirectory, "1-" + Guid.NewGuid() + ".bin");
+            // Of a type that a cache file may hold, but no record.
+            string other = Path.Combine(ProcessDeploymentEngine.CacheDirectory, "2-" + Guid.NewGuid() + ".bin");
             Write(bad, new Hashtable { { "not", "a record" } });
+            Write(other, "not a record");
             Write(good, record);
 
-            TestData.WaitFor(() => File.Exists(bad + ".bad") && !File.Exists(bad) && !File.Exists(good) && Saved(record));
+            TestData.WaitFor(() => File.Exists(bad + ".bad") && !File.Exists(bad) && File.Exists(other + ".bad") && !File.Exists(other) && !File.Exists(good) && Saved(record));
             File.Delete(bad + ".bad");
+            File.Delete(other + ".bad");
         }
 
         static void Write(string fileName, object content)

@@ -29,6 +29,8 @@ namespace CALVITRA.Tests
         public string CellName = "Burger";
         public Guid OptionGroupId = OptionA;
         public string CouponType = "A";
+        public int CellNumber = 1;
+        public bool WithCell = true, WithGroups = true;
 
         public static readonly Guid ItemA = Guid.NewGuid(), ItemB = Guid.NewGuid(), OptionA = Guid.NewGuid(), OptionB = Guid.NewGuid();
     }
@@ -63,17 +65,17 @@ namespace CALVITRA.Tests
             string siteNumber = siteId.GetHashCode().ToString();
             var cell = new ECMDeploymentHistoryCell
             {
-                DeploymentCellId = Guid.NewGuid(), ButtonId = SiteValues.ButtonId, CellNumber = 1, CellName = v.CellName,
+                DeploymentCellId = Guid.NewGuid(), ButtonId = SiteValues.ButtonId, CellNumber = v.CellNumber, CellName = v.CellName,
                 StartDate = new DateTime(2026, 1, 1), EndDate = new DateTime(2026, 12, 31),
-                ECMDeploymentHistoryCellOptionGroups = new List<ECMDeploymentHistoryCellOptionGroups> { new ECMDeploymentHistoryCellOptionGroups {
+                ECMDeploymentHistoryCellOptionGroups = !v.WithGroups ? null : new List<ECMDeploymentHistoryCellOptionGroups> { new ECMDeploymentHistoryCellOptionGroups {
                     ECMDeploymentHistoryOptionGroup = new ECMDeploymentHistoryOptionGroup { DeploymentOptionGroupId = Guid.NewGuid(), ButtonModifierId = v.OptionGroupId, Type = 1 } } },
-                ECMDeploymentHistoryCellCouponGroups = new List<ECMDeploymentHistoryCellCouponGroups> { new ECMDeploymentHistoryCellCouponGroups {
+                ECMDeploymentHistoryCellCouponGroups = !v.WithGroups ? null : new List<ECMDeploymentHistoryCellCouponGroups> { new ECMDeploymentHistoryCellCouponGroups {
                     ECMDeploymentHistoryCouponGroup = new ECMDeploymentHistoryCouponGroup { DeploymentCouponGroupId = Guid.NewGuid(), CouponId = SiteValues.CouponId, Type = v.CouponType } } }
             };
             var screen = new ECMDeploymentHistoryOrderScreen
             {
                 DeploymentOrderScreenId = Guid.NewGuid(), ScreenId = SiteValues.ScreenId, ScreenNumber = 1, Title = v.ScreenTitle,
-                ECMDeploymentHistoryOrderScreenCells = new List<ECMDeploymentHistoryOrderScreenCells> { new ECMDeploymentHistoryOrderScreenCells { ECMDeploymentHistoryCell = cell } }
+                ECMDeploymentHistoryOrderScreenCells = !v.WithCell ? null : new List<ECMDeploymentHistoryOrderScreenCells> { new ECMDeploymentHistoryOrderScreenCells { ECMDeploymentHistoryCell = cell } }
             };
             var menu = new ECMDeploymentHistoryMenu { DeploymentMenuId = Guid.NewGuid(), MenuId = SiteValues.MenuId, MenuNumber = 1, MenuTitle = "Lunch", TaxCode = v.MenuTaxCode };
             var menuItem = new ECMDeploymentHistoryMenuItem { DeploymentMenuItemId = Guid.NewGuid(), ItemId = v.MenuItemId, ItemNumber = 7, Description = v.MenuItemId == SiteValues.ItemA ? "Fries" : "Salad", ReportSequence = 3 };
