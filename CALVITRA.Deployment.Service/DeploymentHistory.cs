@@ -25,9 +25,9 @@ namespace CALVITRA.Deployment.Service
                     SaveDeploymentHistoryDataToCache(deploymentHistoryData);
                 });
             }
-            catch (Exception innerException)
+            catch (Exception ex)
             {
-                _logger.Error(innerException);
+                _logger.Error(ex);
             }
 
             _logger.Debug("<==ProcessDeploymentHistory with Siteid:" + deploymentHistoryData.SiteNumber);

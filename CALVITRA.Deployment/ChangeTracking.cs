@@ -242,8 +242,8 @@ namespace CALVITRA.Deployment
         {
             try
             {
-                ChangeTrackingItemUpdates ItemUpdates = new ChangeTrackingItemUpdates();
-                ItemUpdates.ProcessItemUpdates(_CurrentDeployment, previousDeployment, siteId);
+                ChangeTrackingItemUpdates changeTrackingItemUpdates = new ChangeTrackingItemUpdates();
+                changeTrackingItemUpdates.ProcessItemUpdates(_CurrentDeployment, previousDeployment, siteId);
             }
             catch (Exception exception)
             {

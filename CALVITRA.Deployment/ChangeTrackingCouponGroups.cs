@@ -40,12 +40,12 @@ namespace CALVITRA.Deployment
         {
             try
             {
-                var NewCouponGroup = this.GetNewCouponGroups(currentCell, previousCell);
+                var newCouponGroups = this.GetNewCouponGroups(currentCell, previousCell);
                 // A null result means the lookup threw and has already given up, so nothing is
                 // logged.
-                if (NewCouponGroup != null && NewCouponGroup.Any())
+                if (newCouponGroups != null && newCouponGroups.Any())
                 {
-                    foreach (var couponGroup in NewCouponGroup)
+                    foreach (var couponGroup in newCouponGroups)
                     {
                         // Site, concept and deployment details always come from the first order
                         // screen of the current cell and its first site link; if either collection
@@ -110,10 +110,10 @@ namespace CALVITRA.Deployment
         {
             try
             {
-                var RemovedCoupons = this.GetRemovedCouponGroups(currentCell, previousCell);
-                if (RemovedCoupons != null && RemovedCoupons.Any())
+                var removedCouponGroups = this.GetRemovedCouponGroups(currentCell, previousCell);
+                if (removedCouponGroups != null && removedCouponGroups.Any())
                 {
-                    foreach (var couponGroup in RemovedCoupons)
+                    foreach (var couponGroup in removedCouponGroups)
                     {
                         // Deployment and site details are taken from the current cell even though
                         // the removed group comes from the previous one.

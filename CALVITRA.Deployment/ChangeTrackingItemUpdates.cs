@@ -237,11 +237,11 @@ namespace CALVITRA.Deployment
         {
             try
             {
-                var duplicateItemIds = GetDuplicateItemIds(currentSiteItemUpdates, previousSiteItemUpdates);
+                var unmatchedItemIds = GetUnmatchedItemIds(currentSiteItemUpdates, previousSiteItemUpdates);
 
-                if (duplicateItemIds != null && duplicateItemIds.Any())
+                if (unmatchedItemIds != null && unmatchedItemIds.Any())
                 {
-                    return currentSiteItemUpdates.Where(x => duplicateItemIds.Contains(x.DeploymentItemUpdateId)).Select(x => x.ECM_Deployment_History_ItemUpdate).ToList();
+                    return currentSiteItemUpdates.Where(x => unmatchedItemIds.Contains(x.DeploymentItemUpdateId)).Select(x => x.ECM_Deployment_History_ItemUpdate).ToList();
                 }
                 else
                 {
@@ -261,15 +261,15 @@ namespace CALVITRA.Deployment
         /// A at 5 then 6 forms two groups of 1, and both IDs are returned. The result therefore
         /// holds IDs from both deployments.
         /// </summary>
-        private IEnumerable<Guid> GetDuplicateItemIds(IEnumerable<ECM_Deployment_History_Site_ItemUpdates> currentSiteItemUpdates, IEnumerable<ECM_Deployment_History_Site_ItemUpdates> previousSiteItemUpdates)
+        private IEnumerable<Guid> GetUnmatchedItemIds(IEnumerable<ECM_Deployment_History_Site_ItemUpdates> currentSiteItemUpdates, IEnumerable<ECM_Deployment_History_Site_ItemUpdates> previousSiteItemUpdates)
         {
             try
             {
                 // Get all itemupdates that do not appear to have a corresponding match based on specific details / columns
                 // We don't need to compare itemupdate IDs for this as they will be different - tracking by each deployment, so we have to default to the columns
-                var currItems = currentSiteItemUpdates.Select(x => x.ECM_Deployment_History_ItemUpdate);
-                var prevItems = previousSiteItemUpdates.Select(x => x.ECM_Deployment_History_ItemUpdate);
-                var allItems = currItems.Concat(prevItems);
+                var currentItems = currentSiteItemUpdates.Select(x => x.ECM_Deployment_History_ItemUpdate);
+                var previousItems = previousSiteItemUpdates.Select(x => x.ECM_Deployment_History_ItemUpdate);
+                var allItems = currentItems.Concat(previousItems);
 
                 // Two identical entries for the same item within one deployment also make a group
                 // of 2, so they count as matched.

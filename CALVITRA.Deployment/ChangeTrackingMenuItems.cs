@@ -174,13 +174,13 @@ namespace CALVITRA.Deployment
         {
             try
             {
-                var duplicateItemIds = GetDuplicateItemIds(currentSiteMenuItems, previousSiteMenuItems);
-                if (duplicateItemIds != null && duplicateItemIds.Any())
+                var unmatchedItemIds = GetUnmatchedItemIds(currentSiteMenuItems, previousSiteMenuItems);
+                if (unmatchedItemIds != null && unmatchedItemIds.Any())
                 {
                     // Keeps only current-release rows whose id is among the single-member groups,
                     // so previous-release copies drop out. Added items still pass through; they
                     // are filtered out later when no previous match is found.
-                    return currentSiteMenuItems.Where(x => duplicateItemIds.Contains(x.DeploymentMenuItemId)).Select(x => x.ECM_Deployment_History_MenuItem).ToList();
+                    return currentSiteMenuItems.Where(x => unmatchedItemIds.Contains(x.DeploymentMenuItemId)).Select(x => x.ECM_Deployment_History_MenuItem).ToList();
                 }
             }
             catch { return null; }
@@ -190,21 +190,21 @@ namespace CALVITRA.Deployment
             return null;
         }
 
-        private IEnumerable<Guid> GetDuplicateItemIds(IEnumerable<ECM_Deployment_History_Site_MenuItems> currentSiteMenuItems,
+        private IEnumerable<Guid> GetUnmatchedItemIds(IEnumerable<ECM_Deployment_History_Site_MenuItems> currentSiteMenuItems,
             IEnumerable<ECM_Deployment_History_Site_MenuItems> previousSiteMenuItems)
         {
             try
             {
-                var menuItems1 = currentSiteMenuItems.Select(x => x.ECM_Deployment_History_MenuItem);
-                var menuItems2 = previousSiteMenuItems.Select(x => x.ECM_Deployment_History_MenuItem);
-                var menuItems = menuItems1.Concat(menuItems2);
+                var currentItems = currentSiteMenuItems.Select(x => x.ECM_Deployment_History_MenuItem);
+                var previousItems = previousSiteMenuItems.Select(x => x.ECM_Deployment_History_MenuItem);
+                var allItems = currentItems.Concat(previousItems);
 
                 // Current and previous items are pooled and grouped on every compared field. An
                 // unchanged item gives a group of two (one per release) and is dropped. An item
                 // whose Price1 went from 10 to 12 gives two groups of one, so both copies' ids are
                 // returned. Added and removed items also form groups of one. A field left out of
                 // this key is never seen as a change here.
-                return menuItems.GroupBy(g => new
+                return allItems.GroupBy(g => new
                 {
                     g.ItemId,
                     g.ItemNumber,

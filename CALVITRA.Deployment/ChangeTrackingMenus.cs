@@ -165,17 +165,17 @@ namespace CALVITRA.Deployment
                 {
                     foreach (var item in changedMenus)
                     {
-                        var q = GetPreviousMenu(previousDeployment, item);
+                        var previousMenu = GetPreviousMenu(previousDeployment, item);
                         // A null previous menu means the menu was added in this rollout; it is
                         // already logged as added, so it is skipped here.
-                        if (q != null)
+                        if (previousMenu != null)
                         {
                             // The current menu goes first and the previous menu second, which is
                             // why NewValue and OldValue are read that way below.
-                            var p = CompareObjects<ECM_Deployment_History_Menu>(item, q);
-                            if (p != null && p.Any())
+                            var changes = CompareObjects<ECM_Deployment_History_Menu>(item, previousMenu);
+                            if (changes != null && changes.Any())
                             {
-                                foreach (var x in p)
+                                foreach (var change in changes)
                                 {
                                     LogChangeTrackingInfo(currentSiteMenus.First().DeploymentId,
                                         currentSiteMenus.First().ConceptId,
@@ -191,9 +191,9 @@ namespace CALVITRA.Deployment
                                         item.MenuId,
                                         item.MenuNumber,
                                         null,
-                                        x.NewValue,
-                                        x.OldValue,
-                                        x.SourceColumn,
+                                        change.NewValue,
+                                        change.OldValue,
+                                        change.SourceColumn,
                                         "ECM_Deployment_History_Menus");
                                 }
                             }
@@ -215,13 +215,13 @@ namespace CALVITRA.Deployment
         {
             try
             {
-                var duplicateItemIds = GetDuplicateItemIds(currentSiteMenus, previousSiteMenus);
-                if (duplicateItemIds != null && duplicateItemIds.Any())
+                var unmatchedItemIds = GetUnmatchedItemIds(currentSiteMenus, previousSiteMenus);
+                if (unmatchedItemIds != null && unmatchedItemIds.Any())
                 {
                     // Only ids belonging to the current rollout match here, so each changed menu
                     // is returned once, as its new version. Added menus also pass this filter and
                     // are dropped later when no previous menu is found.
-                    return currentSiteMenus.Where(x => duplicateItemIds.Contains(x.DeploymentMenuId)).Select(x => x.ECM_Deployment_History_Menu).ToList();
+                    return currentSiteMenus.Where(x => unmatchedItemIds.Contains(x.DeploymentMenuId)).Select(x => x.ECM_Deployment_History_Menu).ToList();
                 }
                 return null;
             }
@@ -231,19 +231,19 @@ namespace CALVITRA.Deployment
             }
         }
 
-        IEnumerable<Guid> GetDuplicateItemIds(IEnumerable<ECM_Deployment_History_Site_Menus> currentSiteMenus, IEnumerable<ECM_Deployment_History_Site_Menus> previousSiteMenus)
+        IEnumerable<Guid> GetUnmatchedItemIds(IEnumerable<ECM_Deployment_History_Site_Menus> currentSiteMenus, IEnumerable<ECM_Deployment_History_Site_Menus> previousSiteMenus)
         {
             try
             {
-                var list1 = currentSiteMenus.Select(x => x.ECM_Deployment_History_Menu);
-                var list2 = previousSiteMenus.Select(x => x.ECM_Deployment_History_Menu);
-                var list3 = list1.Concat(list2);
+                var currentMenus = currentSiteMenus.Select(x => x.ECM_Deployment_History_Menu);
+                var previousMenus = previousSiteMenus.Select(x => x.ECM_Deployment_History_Menu);
+                var allMenus = currentMenus.Concat(previousMenus);
                 // Pools current and previous menus and groups them on every tracked setting. A
                 // menu left unchanged between rollouts forms a group of two and drops out. A
                 // changed menu forms two groups of one, so both its old and its new
                 // DeploymentMenuId are returned. For example, menu 5 with TaxCode 1 before and 2
                 // now yields both rows' ids.
-                return list3.GroupBy(g => new
+                return allMenus.GroupBy(g => new
                 {
                     g.MenuId,
                     g.MenuNumber,

@@ -243,10 +243,10 @@ namespace CALVITRA.Deployment
         {
             try
             {
-                IEnumerable<Guid> duplicateItemIds = GetDuplicateItemIds(currentSiteTaxRates, previousSiteTaxRates);
+                IEnumerable<Guid> unmatchedItemIds = GetUnmatchedItemIds(currentSiteTaxRates, previousSiteTaxRates);
 
-                // Check to see if there are any duplicate tax rates otherwise return null
-                if (duplicateItemIds != null && duplicateItemIds.Any())
+                // Check to see if there are any unmatched tax rates otherwise return null
+                if (unmatchedItemIds != null && unmatchedItemIds.Any())
                 {
                     // Only the ids that belong to current rows match here, so each changed rate is
                     // returned once, in its current form. Ids kept from the previous side match
@@ -254,7 +254,7 @@ namespace CALVITRA.Deployment
                     // previous rate found for them is what stops added rates from being logged as
                     // changes too.
                     return currentSiteTaxRates
-                        .Where(x => duplicateItemIds.Contains(x.DeploymentTaxRateId))
+                        .Where(x => unmatchedItemIds.Contains(x.DeploymentTaxRateId))
                         .Select(x => x.ECM_Deployment_History_TaxRate)
                         .ToList();
                 }
@@ -263,7 +263,7 @@ namespace CALVITRA.Deployment
             catch { return null; }
         }
 
-        private IEnumerable<Guid> GetDuplicateItemIds(
+        private IEnumerable<Guid> GetUnmatchedItemIds(
            IEnumerable<ECM_Deployment_History_Site_TaxRates> currentSiteTaxRates,
            IEnumerable<ECM_Deployment_History_Site_TaxRates> previousSiteTaxRates)
         {

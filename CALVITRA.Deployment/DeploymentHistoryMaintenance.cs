@@ -14,9 +14,9 @@ namespace CALVITRA.Deployment
 		{
 			get
 			{
-				double interval = 0;
-				double.TryParse(ConfigurationManager.AppSettings["DeployAllRetentionPeriod"], out interval);
-				return interval;
+				double retentionPeriod = 0;
+				double.TryParse(ConfigurationManager.AppSettings["DeployAllRetentionPeriod"], out retentionPeriod);
+				return retentionPeriod;
 			}
 		}
 
@@ -24,9 +24,9 @@ namespace CALVITRA.Deployment
 		{
 			get
 			{
-				double interval = 0;
-				double.TryParse(ConfigurationManager.AppSettings["DeployItemsAndPricesRetentionPeriod"], out interval);
-				return interval;
+				double retentionPeriod = 0;
+				double.TryParse(ConfigurationManager.AppSettings["DeployItemsAndPricesRetentionPeriod"], out retentionPeriod);
+				return retentionPeriod;
 			}
 		}
 
@@ -34,9 +34,9 @@ namespace CALVITRA.Deployment
 		{
 			get
 			{
-				double interval = 0;
-				double.TryParse(ConfigurationManager.AppSettings["UpdatePricesOnlyRetentionPeriod"], out interval);
-				return interval;
+				double retentionPeriod = 0;
+				double.TryParse(ConfigurationManager.AppSettings["UpdatePricesOnlyRetentionPeriod"], out retentionPeriod);
+				return retentionPeriod;
 			}
 		}
 
@@ -44,9 +44,9 @@ namespace CALVITRA.Deployment
 		{
 			get
 			{
-				double interval = 0;
-				double.TryParse(ConfigurationManager.AppSettings["TaxRatesRetentionPeriod"], out interval);
-				return interval;
+				double retentionPeriod = 0;
+				double.TryParse(ConfigurationManager.AppSettings["TaxRatesRetentionPeriod"], out retentionPeriod);
+				return retentionPeriod;
 			}
 		}
 

@@ -31,7 +31,7 @@ namespace CALVITRA.Deployment
 			}
 		}
 
-		public static int GetCurrenScheduledTaskCount()
+		public static int GetCurrentScheduledTaskCount()
 		{
 			return _scheduledTaskCount;
 		}

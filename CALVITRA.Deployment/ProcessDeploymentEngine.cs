@@ -84,7 +84,7 @@ namespace CALVITRA.Deployment
 					var dataFiles = cacheFolder.GetFiles("*.bin");
 
 					//No data to process no need to continue
-					if (dataFiles.Length == 0 || DeploymentHistoryProcessing.GetCurrenScheduledTaskCount() >= DeploymentHistoryProcessing.MaxThreadsAllowed)
+					if (dataFiles.Length == 0 || DeploymentHistoryProcessing.GetCurrentScheduledTaskCount() >= DeploymentHistoryProcessing.MaxThreadsAllowed)
 					{
 						_scheduler.StartScheduler();
 						return;
@@ -93,7 +93,7 @@ namespace CALVITRA.Deployment
 					_logger.DebugFormat("Get Deployment History Data From Cache");
 					// For example, with MaxThreadsAllowed 4, one task running and 10 files, this
 					// pass reads 3 files and the rest wait for later ticks.
-					var maxQueueRecords = DeploymentHistoryProcessing.MaxThreadsAllowed - DeploymentHistoryProcessing.GetCurrenScheduledTaskCount();
+					var maxQueueRecords = DeploymentHistoryProcessing.MaxThreadsAllowed - DeploymentHistoryProcessing.GetCurrentScheduledTaskCount();
 					var threadsToStart = dataFiles.Length < maxQueueRecords ? dataFiles.Length : maxQueueRecords;
 					_logger.Debug("MaxQueueRecords Read:" + threadsToStart);
 					for (var i = 0; i < threadsToStart; i++)

@@ -154,12 +154,12 @@ namespace CALVITRA.Tests
             var changed = new SiteValues { Rate = 6 };
 
             new DeploymentHistoryProcessing().ProcessDeploymentHistory(TestData.Record(currentId, Today, "DeployAll", site1, 2, changed));
-            TestData.WaitFor(() => DeploymentHistoryProcessing.GetCurrenScheduledTaskCount() == 0);
+            TestData.WaitFor(() => DeploymentHistoryProcessing.GetCurrentScheduledTaskCount() == 0);
             Assert.True(new DeploymentHistoryRepository().SiteTaxRatesAny(currentId));
             Assert.Empty(TestData.ChangeRows(currentId));
 
             new DeploymentHistoryProcessing().ProcessDeploymentHistory(TestData.Record(currentId, Today, "DeployAll", site2, 2, changed));
-            TestData.WaitFor(() => DeploymentHistoryProcessing.GetCurrenScheduledTaskCount() == 0);
+            TestData.WaitFor(() => DeploymentHistoryProcessing.GetCurrentScheduledTaskCount() == 0);
             Assert.Equal(2, new DeploymentHistoryRepository().GetTaxRateSitesList(currentId).Count());
             Assert.Equal(new[] { "Tax Rate Change|Rate|5|6", "Tax Rate Change|Rate|5|6" }, TestData.ChangeRows(currentId));
         }
@@ -189,7 +189,7 @@ namespace CALVITRA.Tests
 
             new DeploymentHistoryProcessing().ProcessDeploymentHistory(TestData.Record(Guid.NewGuid(), Today, "DeployAll", Guid.NewGuid(), 1, new SiteValues()));
 
-            TestData.WaitFor(() => DeploymentHistoryProcessing.GetCurrenScheduledTaskCount() == 0);
+            TestData.WaitFor(() => DeploymentHistoryProcessing.GetCurrentScheduledTaskCount() == 0);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace CALVITRA.Tests
         static bool Saved(ECMDeploymentHistory record)
         {
             return new DeploymentHistoryRepository().DeploymentById(record.DeploymentId) != null
-                && DeploymentHistoryProcessing.GetCurrenScheduledTaskCount() == 0;
+                && DeploymentHistoryProcessing.GetCurrentScheduledTaskCount() == 0;
         }
 
         [Fact]
