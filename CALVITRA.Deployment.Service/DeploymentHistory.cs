@@ -17,10 +17,9 @@ namespace CALVITRA.Deployment.Service
         {
             _logger.Debug("==>ProcessDeploymentHistory with Siteid:" + deploymentHistoryData.SiteNumber);
 
-            Task tskInser;
             try
             {
-                tskInser = Task.Factory.StartNew(() =>
+                Task.Factory.StartNew(() =>
                 {
                     SaveDeploymentHistoryDataToCache(deploymentHistoryData);
                 });

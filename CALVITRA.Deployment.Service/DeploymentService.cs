@@ -1,7 +1,6 @@
 using log4net;
 using log4net.Config;
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -44,13 +43,8 @@ namespace CALVITRA.Deployment.Service
 
                 _processDeploymentEngine = ProcessDeploymentEngine.GetInstance();
 
-                List<ServiceHost> temp = new List<ServiceHost>();
-                temp.Add(serviceHost = new ServiceHost(typeof(DeploymentHistory)));
-
-                foreach (ServiceHost s in temp)
-                {
-                    s.Open();
-                }
+                serviceHost = new ServiceHost(typeof(DeploymentHistory));
+                serviceHost.Open();
             }
             catch (Exception ex)
             {
@@ -86,13 +80,8 @@ namespace CALVITRA.Deployment.Service
 
                 _processDeploymentEngine = ProcessDeploymentEngine.GetInstance();
 
-                List<ServiceHost> temp = new List<ServiceHost>();
-                temp.Add(serviceHost = new ServiceHost(typeof(DeploymentHistory)));
-
-                foreach (ServiceHost s in temp)
-                {
-                    s.Open();
-                }
+                serviceHost = new ServiceHost(typeof(DeploymentHistory));
+                serviceHost.Open();
             }
             catch (Exception ex)
             {

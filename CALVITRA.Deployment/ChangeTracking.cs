@@ -36,7 +36,6 @@ namespace CALVITRA.Deployment
 
                 ProcessOrderScreens();
 
-                _CurrentDeployment = null;
                 // The current deployment is reloaded after each category so the next category
                 // reads fresh state instead of whatever the previous step's comparer may have left
                 // on the shared entity. If the reload returns null, the next step's access to
@@ -49,7 +48,6 @@ namespace CALVITRA.Deployment
 
                 ProcessMenus();
 
-                _CurrentDeployment = null;
                 _CurrentDeployment = _DeploymentHistoryRepository.DeploymentById(deploymentId);
 
                 #endregion               
@@ -58,7 +56,6 @@ namespace CALVITRA.Deployment
 
                 ProcessItemUpdates();
 
-                _CurrentDeployment = null;
                 _CurrentDeployment = _DeploymentHistoryRepository.DeploymentById(deploymentId);
 
                 #endregion
@@ -67,7 +64,6 @@ namespace CALVITRA.Deployment
 
                 ProcessMenuItems();
 
-                _CurrentDeployment = null;
                 _CurrentDeployment = _DeploymentHistoryRepository.DeploymentById(deploymentId);
 
                 #endregion

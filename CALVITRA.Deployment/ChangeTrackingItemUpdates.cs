@@ -278,7 +278,7 @@ namespace CALVITRA.Deployment
                     g.ItemId,
                     g.ItemNumber, g.Price1, g.Price2, g.Price3, g.Price4, g.Price5, g.Price6, g.Price7, g.Price8, g.Price9, g.Price10
                 })
-                    .Where(g => g.Count().Equals(1)).Select(g => g.OfType<ECM_Deployment_History_ItemUpdate>().First().DeploymentItemUpdateId).Distinct().ToList();
+                    .Where(g => g.Count().Equals(1)).Select(g => g.First().DeploymentItemUpdateId).Distinct().ToList();
             }
             catch
             {

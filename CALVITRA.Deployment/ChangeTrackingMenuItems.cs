@@ -56,7 +56,7 @@ namespace CALVITRA.Deployment
                                                 currentSiteMenuItems.First().ECM_Deployment_History.DeploymentReason,
                                                 currentSiteMenuItems.First().ECM_Deployment_History.DeploymentUserName,
                                                 currentSiteMenuItems.First().ECM_Deployment_History.EffectiveDate, "Menu Item Added", menuItem.ItemId, menuItem.ItemNumber,
-                                                null as int?, menuItem.Description, null, "Description", "ECM_Deployment_History_MenuItems");
+                                                null, menuItem.Description, null, "Description", "ECM_Deployment_History_MenuItems");
                     }
                 }
             }
@@ -100,7 +100,7 @@ namespace CALVITRA.Deployment
                                                 currentSiteMenuItems.First().ECM_Deployment_History.DeploymentReason,
                                                 currentSiteMenuItems.First().ECM_Deployment_History.DeploymentUserName,
                                                 currentSiteMenuItems.First().ECM_Deployment_History.EffectiveDate, "Menu Item Removed", menuItem.ItemId, menuItem.ItemNumber,
-                                                null as int?, null, menuItem.Description, "Description", "ECM_Deployment_History_MenuItems");
+                                                null, null, menuItem.Description, "Description", "ECM_Deployment_History_MenuItems");
                     }
                 }
             }
@@ -254,7 +254,7 @@ namespace CALVITRA.Deployment
                     g.Price10
                 })
                   .Where(g => g.Count().Equals(1))
-                  .Select(g => g.OfType<ECM_Deployment_History_MenuItem>().First().DeploymentMenuItemId)
+                  .Select(g => g.First().DeploymentMenuItemId)
                   .Distinct().ToList();
             }
             catch (Exception e) { _logger.Error(e); return null; }

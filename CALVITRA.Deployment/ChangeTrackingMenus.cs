@@ -285,7 +285,7 @@ namespace CALVITRA.Deployment
                     g.OrderScreens
                 })
                     .Where(g => g.Count().Equals(1))
-                    .Select(g => g.OfType<ECM_Deployment_History_Menu>().First().DeploymentMenuId)
+                    .Select(g => g.First().DeploymentMenuId)
                     .Distinct()
                     .ToList();
             }

@@ -286,7 +286,7 @@ namespace CALVITRA.Deployment
                 return concatedSiteTaxRates
                     .GroupBy(g => new { g.TaxRateId, g.TaxRateNumber, g.Name, g.Description, g.Rate })
                     .Where(g => g.Count().Equals(1))
-                    .Select(g => g.OfType<ECM_Deployment_History_TaxRate>().First().DeploymentTaxRateId)
+                    .Select(g => g.First().DeploymentTaxRateId)
                     .Distinct().ToList();
             }
             catch { return null; }

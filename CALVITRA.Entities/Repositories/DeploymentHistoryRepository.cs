@@ -38,8 +38,7 @@ namespace CALVITRA.Entities.Repositories
                 // error case is logged.
                 var value = _deploymentHistoryContext.ECM_Deployment_History.Where(x => x.DeploymentId == deploymentId).FirstOrDefault();
 
-                if (value == null) return null;
-                else return value;
+                return value;
             }
             catch (Exception ex)
             {
@@ -56,8 +55,7 @@ namespace CALVITRA.Entities.Repositories
                 // failure is reported as false, the same as having no rows.
                 var value = _deploymentHistoryContext.ECM_Deployment_History_Site_OrderScreens.Where(x => x.DeploymentId == deploymentId).Any();
 
-                if (value == false) return false;
-                else return value;
+                return value;
             }
             catch (Exception ex)
             {
@@ -72,8 +70,7 @@ namespace CALVITRA.Entities.Repositories
             {
                 var value = _deploymentHistoryContext.ECM_Deployment_History_Site_Menus.Where(x => x.DeploymentId == deploymentId).Any();
 
-                if (value == false) return false;
-                else return value;
+                return value;
             }
             catch (Exception ex)
             {
@@ -88,8 +85,7 @@ namespace CALVITRA.Entities.Repositories
             {
                 var value = _deploymentHistoryContext.ECM_Deployment_History_Site_ItemUpdates.Where(x => x.DeploymentId == deploymentId).Any();
 
-                if (value == false) return false;
-                else return value;
+                return value;
             }
             catch (Exception ex)
             {
@@ -104,8 +100,7 @@ namespace CALVITRA.Entities.Repositories
             {
                 var value = _deploymentHistoryContext.ECM_Deployment_History_Site_MenuItems.Where(x => x.DeploymentId == deploymentId).Any();
 
-                if (value == false) return false;
-                else return value;
+                return value;
             }
             catch (Exception ex)
             {
@@ -120,8 +115,7 @@ namespace CALVITRA.Entities.Repositories
             {
                 var value = _deploymentHistoryContext.ECM_Deployment_History_Site_TaxRates.Where(x => x.DeploymentId == deploymentId).Any();
 
-                if (value == false) return false;
-                else return value;
+                return value;
             }
             catch (Exception ex)
             {
@@ -288,12 +282,10 @@ namespace CALVITRA.Entities.Repositories
         {
             try
             {
-                var value = 0;
-
                 // A site count is taken from menu items first, and from tax rates only when menu
                 // items give zero. Sites that appear only in menus, item updates or order screens
                 // are never counted.
-                value = _deploymentHistoryContext.ECM_Deployment_History_Site_MenuItems.Where(x => x.DeploymentId == deploymentId).Select(x => x.SiteId).Distinct().Count();
+                var value = _deploymentHistoryContext.ECM_Deployment_History_Site_MenuItems.Where(x => x.DeploymentId == deploymentId).Select(x => x.SiteId).Distinct().Count();
 
                 if (value == 0)
                     value = _deploymentHistoryContext.ECM_Deployment_History_Site_TaxRates.Where(x => x.DeploymentId == deploymentId).Select(x => x.SiteId).Distinct().Count();
