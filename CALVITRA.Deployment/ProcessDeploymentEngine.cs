@@ -107,8 +107,8 @@ namespace CALVITRA.Deployment
 							{
 								var eCMDeploymentHistory = (ECMDeploymentHistory)ser.Deserialize(stream);
 								//Process Data Contract
-								var p = new DeploymentHistoryProcessing();
-								p.ProcessDeploymentHistory(eCMDeploymentHistory);
+								var processing = new DeploymentHistoryProcessing();
+								processing.ProcessDeploymentHistory(eCMDeploymentHistory);
 							}
 
 							// Deleted only after processing returns without throwing.
